@@ -184,12 +184,17 @@ public static class Host {
 		}
 	}
 
-	/// <summary>A screen's script, with each of its GUITexture and GUIText fields on an object of the field's name at height y.</summary>
+	/// <summary>
+	/// A screen's script, with each of its GUITexture and GUIText fields on an object of the field's
+	/// name. Below the screen (y -1) each part starts a screen lower than the one before, so that no
+	/// two overlap before they spring in.
+	/// </summary>
 	static T AddScreen<T>(float y) where T : MonoBehaviour, new() {
 		T script = new GameObject(typeof(T).Name).AddComponent<T>();
+		int part = 0;
 		foreach (FieldInfo field in typeof(T).GetFields()) {
-			if (field.FieldType == typeof(GUITexture)) field.SetValue(script, AddTexture(field.Name, 0, y));
-			if (field.FieldType == typeof(GUIText)) field.SetValue(script, AddText(field.Name, 0, y));
+			if (field.FieldType == typeof(GUITexture)) field.SetValue(script, AddTexture(field.Name, 0, y * ++part));
+			if (field.FieldType == typeof(GUIText)) field.SetValue(script, AddText(field.Name, 0, y * ++part));
 		}
 		return script;
 	}
