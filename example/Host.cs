@@ -28,6 +28,7 @@ public static class Host {
 			int number = level;
 			Engine.Register("Level" + number, () => BuildLevel(number));
 		}
+		// TestTimer's object is made once; a frame wakes it, and it keeps itself across scenes.
 		new GameObject("TestTimer").AddComponent<TestTimer>();
 		Engine.Frame(0);
 		lastHit = null;
