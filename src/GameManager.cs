@@ -76,6 +76,11 @@ public class GameManager : MonoBehaviour {
 		{
 			if(NextButton.GetScreenRect().Contains(Input.mousePosition) && LevelCompleted)
 			{
+				// Next can come before FinishLevel runs, so the next level is unlocked here too.
+				if(CurrentLevel + 1 > PlayerPrefs.GetInt("LevelsUnlocked"))
+				{
+					PlayerPrefs.SetInt("LevelsUnlocked",CurrentLevel + 1);
+				}
 				// Level 15 is the last level and leads to the win scene instead.
 				if(CurrentLevel != 15)
 				{

@@ -138,6 +138,9 @@ public class GameTests {
 		Assert.DoesNotContain("HealthBarFill", shows[1]);
 		Assert.StartsWith("scene LevelComplete", shows[2]);
 		Assert.Contains("pref LevelsUnlocked = 3\n", shows[2]);
+		shows = Play(StartLevel2 + KillAll2 + "click NextButton; show");
+		Assert.StartsWith("scene LevelComplete", shows[1]);
+		Assert.Contains("pref LevelsUnlocked = 3\n", shows[1]);
 	}
 
 	[Fact]
