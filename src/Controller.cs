@@ -383,6 +383,7 @@ public class Controller : MonoBehaviour {
 			ScorePop.text = "+" + randomScore.ToString();
 			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 10,MoveDir.z) * 50);
 			PlayerPrefs.SetInt("LevelScore",PlayerPrefs.GetInt("LevelScore") + randomScore);
+			CancelInvoke("ResetSCorePop");
 			Invoke("ResetSCorePop",2.1f);
 			// The new tag stops the same object from scoring again; later hits only push it and
 			// play a sound.
@@ -390,7 +391,7 @@ public class Controller : MonoBehaviour {
 			AudioSource.PlayClipAtPoint(Resources.Load("HitMuliple") as AudioClip, GameObject.FindWithTag("MainCamera").transform.position);
 			
 		}
-		if(ObjBody.gameObject.tag == "Ball")
+		else if(ObjBody.gameObject.tag == "Ball")
 		{
 			AudioSource.PlayClipAtPoint(Resources.Load("HitMuliple") as AudioClip, GameObject.FindWithTag("MainCamera").transform.position);
 			iTween.Stop(ScorePop.gameObject);
@@ -402,10 +403,11 @@ public class Controller : MonoBehaviour {
 			ScorePop.text = "+" + randomScore.ToString();
 			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 6,MoveDir.z) * Mathf.Round(Random.Range(50,70)));
 			PlayerPrefs.SetInt("LevelScore",PlayerPrefs.GetInt("LevelScore") + randomScore);
+			CancelInvoke("ResetSCorePop");
 			Invoke("ResetSCorePop",2.1f);
 			ObjBody.gameObject.tag = "ObjNoScore";
 		}
-		if(ObjBody.gameObject.tag == "Bullet")
+		else if(ObjBody.gameObject.tag == "Bullet")
 		{
 			//Collision between the Bullet and the shark
 			Destroy(ObjBody.gameObject);
@@ -415,9 +417,7 @@ public class Controller : MonoBehaviour {
 			// 21.2.
 			GuiTextureSizer(HealthBar,2.12f * Health,46);
 		}
-		// This also runs right after a first scoring hit, because the tag was just changed above,
-		// so that hit gets a second push and sound.
-		if(ObjBody.gameObject.tag == "ObjNoScore")
+		else if(ObjBody.gameObject.tag == "ObjNoScore")
 		{
 			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 6,MoveDir.z) * Mathf.Round(Random.Range(50,70)));
 			AudioSource.PlayClipAtPoint(Resources.Load("HitMuliple") as AudioClip, GameObject.FindWithTag("MainCamera").transform.position);

@@ -80,6 +80,8 @@ namespace UnityEngine {
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
 
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.script == this && i.method == methodName); }
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate) {
 			Engine.invokes.Add(new Engine.Invocation { script = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 		}
