@@ -379,7 +379,7 @@ public class Controller : MonoBehaviour {
 			ScorePop.text = string.Empty;
 			ScorePop.transform.position = new Vector2(0.5f,0.4f);
 			//Collision between the objects and the shark
-			randomScore = 10 * Mathf.RoundToInt(Random.Range(1,4));
+			randomScore = 10 * Random.Range(1,4);
 			ScorePop.text = "+" + randomScore.ToString();
 			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 10,MoveDir.z) * 50);
 			PlayerPrefs.SetInt("LevelScore",PlayerPrefs.GetInt("LevelScore") + randomScore);
@@ -399,9 +399,9 @@ public class Controller : MonoBehaviour {
 			ScorePop.text = string.Empty;
 			ScorePop.transform.position = new Vector2(0.5f,0.4f);
 			//Collision between the Ball and the shark
-			randomScore = 10 * Mathf.RoundToInt(Random.Range(1,4));
+			randomScore = 10 * Random.Range(1,4);
 			ScorePop.text = "+" + randomScore.ToString();
-			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 6,MoveDir.z) * Mathf.Round(Random.Range(50,70)));
+			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 6,MoveDir.z) * Random.Range(50,70));
 			PlayerPrefs.SetInt("LevelScore",PlayerPrefs.GetInt("LevelScore") + randomScore);
 			CancelInvoke("ResetSCorePop");
 			Invoke("ResetSCorePop",2.1f);
@@ -419,7 +419,7 @@ public class Controller : MonoBehaviour {
 		}
 		else if(ObjBody.gameObject.tag == "ObjNoScore")
 		{
-			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 6,MoveDir.z) * Mathf.Round(Random.Range(50,70)));
+			ObjBody.rigidbody.AddForce(new Vector3(MoveDir.x,MoveDir.y + 6,MoveDir.z) * Random.Range(50,70));
 			AudioSource.PlayClipAtPoint(Resources.Load("HitMuliple") as AudioClip, GameObject.FindWithTag("MainCamera").transform.position);
 		}
 	}

@@ -24,7 +24,7 @@ public class LevelComplete : MonoBehaviour {
 		NextLevel = CurrentLevel+1;
 		// The int overload of Random.Range leaves out its upper bound, so the multiplier is 4 or
 		// 5. For level 3 the bonus is 3*10*4 = 120 or 3*10*5 = 150.
-		Bonus = CurrentLevel*10*Mathf.RoundToInt(Random.Range(4,6));
+		Bonus = CurrentLevel*10*Random.Range(4,6);
 		// The total is written each time this screen starts, so each visit adds the level score
 		// and the bonus once more.
 		PlayerPrefs.SetInt("TotalScore",(PlayerPrefs.GetInt("TotalScore")+PlayerPrefs.GetInt("LevelScore")+Bonus));

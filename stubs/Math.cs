@@ -78,7 +78,6 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Round(float f) { return MathF.Round(f); }
 	}
 
 	public static class Random {
