@@ -98,11 +98,9 @@ public class GameManager : MonoBehaviour {
 	
 	void AssignCurrentLevel()
 	{
-		string _currentlevel = Application.loadedLevelName;
 		// Scene names must be a five-character prefix followed by the number, so int.Parse throws
 		// on any other name.
-		string _val = _currentlevel.Substring(5);
-		CurrentLevel = int.Parse(_val);
+		CurrentLevel = int.Parse(Application.loadedLevelName.Substring(5));
 		Debug.Log("Curr Level Is _" + CurrentLevel);
 	}
 	
@@ -130,8 +128,7 @@ public class GameManager : MonoBehaviour {
 	
 	void OnGUI(){
 		// The counter shows kills over target, such as 3/5, and is refreshed on every GUI event.
-		string _fullcounter = TargetsFinished.ToString() + "/" + LevelTarget.ToString();
-		CounterText.text = _fullcounter;
+		CounterText.text = TargetsFinished.ToString() + "/" + LevelTarget.ToString();
 	}
 	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
 	{
