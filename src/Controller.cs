@@ -494,9 +494,9 @@ public class Controller : MonoBehaviour {
 		ScorePop.transform.position = new Vector2(0.5f,0.4f);
 	}
 	
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight)
 	{
 		// Example: a 212×46 art size on a 1920×1200 screen gives 318×69 pixels.
-		guitextureName.pixelInset = new Rect(0,0,Screen.width * (textureWidth/buildTexPageWidth) , Screen.height * (textureHeight/buildTexPageHeight)  );
+		texture.pixelInset = new Rect(0,0,Screen.width * (textureWidth/buildTexPageWidth) , Screen.height * (textureHeight/buildTexPageHeight)  );
 	}
 }

@@ -130,8 +130,8 @@ public class GameManager : MonoBehaviour {
 		// The counter shows kills over target, such as 3/5, and is refreshed on every GUI event.
 		CounterText.text = TargetsFinished.ToString() + "/" + LevelTarget.ToString();
 	}
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight)
 	{
-		guitextureName.pixelInset = new Rect(0,0,Screen.width * (textureWidth/buildTexPageWidth) , Screen.height * (textureHeight/buildTexPageHeight)  );
+		texture.pixelInset = new Rect(0,0,Screen.width * (textureWidth/buildTexPageWidth) , Screen.height * (textureHeight/buildTexPageHeight)  );
 	}
 }

@@ -251,8 +251,8 @@ public class LevelComplete : MonoBehaviour {
 		/// Scales a size made for a 1280x800 layout to the current screen. For example, 84x83 on a
 		/// 1920x1080 screen becomes 126x112.05 px.
 		/// </summary>
-		void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight )
+		void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight )
 	{
-		guitextureName.pixelInset = new Rect(0,0,(Screen.width*(textureWidth/buildTexPageWidth)),(Screen.height*(textureHeight/buildTexPageHeight)));
+		texture.pixelInset = new Rect(0,0,(Screen.width*(textureWidth/buildTexPageWidth)),(Screen.height*(textureHeight/buildTexPageHeight)));
 	}
 }

@@ -117,9 +117,9 @@ public class LevelFail : MonoBehaviour {
 	/// Maps a size from the 1280x800 layout to the screen. For example, 126 wide on a 640 screen
 	/// becomes 63 px.
 	/// </summary>
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight )
+	void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight )
 	{
-		guitextureName.pixelInset = new Rect(0,0,(Screen.width*(textureWidth/buildTexPageWidth)),(Screen.height*(textureHeight/buildTexPageHeight)));
+		texture.pixelInset = new Rect(0,0,(Screen.width*(textureWidth/buildTexPageWidth)),(Screen.height*(textureHeight/buildTexPageHeight)));
 	}
 	
 }

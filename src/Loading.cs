@@ -63,9 +63,9 @@ public class Loading : MonoBehaviour
 		}
 	}
 	
-	void GuiTextureSizer(GUITexture guitextureName, float textureWidth, float textureHeight )
+	void GuiTextureSizer(GUITexture texture, float textureWidth, float textureHeight )
 	{
-		guitextureName.pixelInset = new Rect(0,0,(Screen.width*(textureWidth/buildTexPageWidth)),(Screen.height*(textureHeight/buildTexPageHeight)));
+		texture.pixelInset = new Rect(0,0,(Screen.width*(textureWidth/buildTexPageWidth)),(Screen.height*(textureHeight/buildTexPageHeight)));
 	}
 	
 	void UpdateLoader()
